@@ -1,0 +1,125 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 13 to 16: calls that other code makes, run through the stand-in engine.
+/// </summary>
+public class CallsTests
+{
+	static void NewWorld()
+	{
+		Engine.Reset();
+		PlayerPrefs.FilePath = HostRun.NewPrefs();
+	}
+
+	static void Frames(float seconds)
+	{
+		for (int i = 0; i < (int)System.Math.Round(seconds / 0.02f); i++) {
+			Engine.Step(0.02f);
+		}
+	}
+
+	[Fact]
+	public void Md5SumGivesLowercaseHexWithLeadingZeros()
+	{
+		Assert.Equal("900150983cd24fb0d6963f7d28e17f72", MD5Wrapper.Md5Sum("abc"));
+	}
+
+	[Fact]
+	public void TimerFormatsMinutesAndSecondsAndFpsCountsFrames()
+	{
+		NewWorld();
+		GameObject holder = new GameObject("Timer");
+		TimeManager timer = holder.AddComponent<TimeManager>();
+		holder.AddComponent<HUDFPS>();
+		timer.StartTimer();
+		Frames(65f);
+		Assert.Equal("01:05", timer.GetFormatedTime());
+		Assert.Equal("02:05", timer.GetFormatedTime(3725));
+		Assert.Equal(50f, HUDFPS.FPS, 2);
+		Assert.Equal("50.00 FPS", HUDFPS.displayFPS);
+	}
+
+	[Fact]
+	public void MusicFadesInAndANewLoopWaitsForTheOldToFadeOut()
+	{
+		NewWorld();
+		Engine.RegisterResource("Sounds/MainSound", () => new AudioClip("MainSound"));
+		Engine.RegisterResource("Sounds/Other", () => new AudioClip("Other"));
+		SoundManager.musicOn = true;
+		SoundManager.fxOn = true;
+		SoundManager.StartSound();
+		SoundManager sound = new GameObject("Sound").AddComponent<SoundManager>();
+		sound.SetCamera(new GameObject("Main Camera"));
+		Engine.Step(0.02f);
+		sound.AddLoopSound("MainSound");
+		Assert.Equal(0f, sound.loopAudioSource.volume);
+		Frames(0.2f);
+		Assert.InRange(sound.loopAudioSource.volume, 0.3f, 0.5f);
+		Frames(0.5f);
+		Assert.Equal(1f, sound.loopAudioSource.volume);
+		Assert.Equal("MainSound", sound.loopAudioSource.clip.name);
+
+		sound.AddLoopSound("Other");
+		Frames(0.2f);
+		Assert.Equal("MainSound", sound.loopAudioSource.clip.name);
+		Assert.InRange(sound.loopAudioSource.volume, 0.5f, 0.7f);
+		Frames(0.5f);
+		Assert.Equal("Other", sound.loopAudioSource.clip.name);
+		Assert.True(sound.loopAudioSource.isPlaying);
+		Frames(0.6f);
+		Assert.Equal(1f, sound.loopAudioSource.volume);
+	}
+
+	[Fact]
+	public void EffectsMuteResumeStopAndSwitches()
+	{
+		NewWorld();
+		Engine.RegisterResource("Sounds/MainSound", () => new AudioClip("MainSound"));
+		Engine.RegisterResource("Sounds/Button3", () => new AudioClip("Button3"));
+		Engine.RegisterResource("Sounds/Minigun", () => new AudioClip("Minigun"));
+		SoundManager.musicOn = true;
+		SoundManager.fxOn = true;
+		SoundManager.StartSound();
+		SoundManager sound = new GameObject("Sound").AddComponent<SoundManager>();
+		sound.SetCamera(new GameObject("Main Camera"));
+		Engine.Step(0.02f);
+		sound.AddLoopSound("MainSound");
+		Frames(0.7f);
+		sound.AddFxSound("Button3", 0.5f);
+		Assert.Equal("Button3", sound.fxAudioSource.lastOneShot.name);
+		Assert.Equal(0.5f, sound.fxAudioSource.volume);
+		sound.AddMinigunSound("Minigun");
+		sound.PlayMinigunSound();
+		Assert.True(sound.minigunAudioSource.isPlaying);
+		sound.PauseMinigunSound();
+		Assert.False(sound.minigunAudioSource.isPlaying);
+
+		sound.MuteAllSounds();
+		Frames(0.1f);
+		Assert.False(sound.loopAudioSource.isPlaying);
+		Assert.Equal(0f, sound.loopAudioSource.volume);
+		sound.ResumeAllSounds();
+		Frames(0.1f);
+		Assert.True(sound.loopAudioSource.isPlaying);
+		Assert.Equal(1f, sound.loopAudioSource.volume);
+		sound.StopAllSounds();
+		Assert.False(sound.loopAudioSource.isPlaying);
+		Assert.Null(sound.loopAudioSource.clip);
+		sound.AddLoopSound("MainSound", false);
+		sound.DestroyAllSounds();
+		Assert.False(sound.loopAudioSource.isPlaying);
+
+		SoundManager.ChangeFxState();
+		Assert.False(SoundManager.fxOn);
+		Assert.Equal(0f, SoundManager.fxVolume);
+		SoundManager.SetFxVolume(-0.5f);
+		Assert.Equal(0f, SoundManager.fxVolume);
+		SoundManager.ChangeFxState();
+		SoundManager.SetFxVolume(0.5f);
+		Assert.Equal(1f, SoundManager.fxVolume);
+		SoundManager.SetFxVolume(-0.25f);
+		Assert.Equal(0.75f, SoundManager.fxVolume);
+	}
+}
