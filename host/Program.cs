@@ -22,8 +22,9 @@ static class Program {
 			if (args[i] == "--phone") {
 				phone = true;
 				Engine.Platform = RuntimePlatform.Android;
-			} else if (args[i] == "--seed" && i + 1 < args.Length) {
-				UnityEngine.Random.InitState(int.Parse(args[++i]));
+			} else if (args[i] == "--seed" && i + 1 < args.Length && int.TryParse(args[i + 1], out int seed)) {
+				UnityEngine.Random.InitState(seed);
+				i++;
 			} else if (args[i] == "--prefs" && i + 1 < args.Length) {
 				PlayerPrefs.FilePath = args[++i];
 			} else {
@@ -223,7 +224,7 @@ static class Program {
 			int heard;
 			heardOneShots.TryGetValue(source, out heard);
 			if (source.oneShotCount > heard && source.lastOneShot != null) {
-				Console.WriteLine("sound " + source.lastOneShot.name + " once (" + (source.oneShotCount - heard) + " since last look)");
+				Console.WriteLine("sound " + source.lastOneShot.name + " once (" + (source.oneShotCount - heard) + " one-shots since the last look)");
 			}
 			heardOneShots[source] = source.oneShotCount;
 		}

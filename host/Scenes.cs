@@ -163,12 +163,13 @@ static class Scenes {
 		BonusManager bonuses = Off<BonusManager>(scripts);
 		Off<TimeManager>(scripts);
 
-		// The road: two-lane and one-lane tiles, 100 long, moved by RoadManager.
+		// The road: one-lane and two-lane tiles, 100 long; RoadManager takes idle ones from z 100.
 		GameObject tiles = Obj("GroundTiles", null, 0, 0);
 		foreach (string name in new[] { "Tile1", "Tile1b", "Tile2", "Tile2b" }) {
 			MeshRenderer tile = Picture(name, tiles.transform, 0, 0, 12, 0.1f);
+			tile.transform.localPosition = new Vector3(0, 0, 100);
 			tile.transform.localScale = new Vector3(12, 0.1f, 100);
-			tile.gameObject.SetActive(name.StartsWith("Tile1"));
+			tile.gameObject.SetActive(false);
 		}
 		road.GroundTilesHolder = tiles.transform;
 
@@ -189,8 +190,9 @@ static class Scenes {
 		GameObject obstacleArray = Obj("Obstacles", null, 0, 0);
 		for (int i = 1; i <= 4; i++) {
 			GameObject obstacle = Solid("Obstacle" + i, obstacleArray.transform, new Vector3(3, 2, 1), false);
-			Picture("Barrier", obstacle.transform, -0.8f, 0, 1.4f, 1);
-			Picture("Cone", obstacle.transform, 0.8f, 0, 0.6f, 1);
+			// Its parts scatter when the car hits it (RoadObstacle).
+			Obj("Barrier", obstacle.transform, -0.8f, 0);
+			Obj("Cone", obstacle.transform, 0.8f, 0);
 		}
 		obstacles.obstacleArray = obstacleArray.transform;
 		obstacles.spawnPosition = spawn;
@@ -239,8 +241,9 @@ static class Scenes {
 		hud.timeText = Text("HudTime", left.transform, 4.5f, -2.2f, "");
 		hud.distanceText = Text("HudDistance", right.transform, -4, -0.6f, "0");
 		Button("MenuButton", right.transform, -1, -0.8f, 1.5f, 1);
-		// The banner rests at local y 107 (above the view) and drops to 105 to show a level or a hint.
-		hud.infoBar = Picture("InfoBar", null, 0, 107, 8, 1.5f).gameObject;
+		// The banner, drawn by the popup camera over the HUD: it rests at local y 107 (above the
+		// view) and drops to 105 to show a level or a hint.
+		hud.infoBar = Picture("InfoBar", Obj("InfoBarHolder", null, 0, 99).transform, 0, 107, 8, 1.5f).gameObject;
 		hud.infoBarText = Text("InfoBarText", hud.infoBar.transform, 0, 0, "");
 	}
 
@@ -366,7 +369,10 @@ static class Scenes {
 		// The dimming sheet behind popups; PopupManager fades its alpha from 0 to 0.8.
 		GameObject root = Root("Black", 100);
 		root.transform.localScale = new Vector3(14, 10, 1);
-		root.AddComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
+		SpriteRenderer sheet = root.AddComponent<SpriteRenderer>();
+		sheet.sprite = new Sprite();
+		sheet.sprite.name = "Black";
+		sheet.color = new Color(0, 0, 0, 0);
 		return root;
 	}
 }

@@ -55,12 +55,10 @@ public class CarController : MonoBehaviour {
 	* MAIN METHODS
 	************************************************************/
 	/// <summary>
-	/// Puts the car on its start lane with full life. A run always starts unpaused, while a pause
-	/// left by the in-game menu's restart or main menu buttons would otherwise keep the car still.
+	/// Puts the car on its start lane with full life.
 	/// </summary>
 	public void ResetCarPosition () {
-		ProjectReferences.isPause = false;
-		currentLane = ClampLane(startLane);
+		currentLane = Mathf.Clamp(startLane, 0, lanes.Length - 1);
 		car.position = new Vector3(lanes[currentLane], car.position.y, car.position.z);
 		life = ProjectReferences.maxLife;
 		ProjectReferences.InGameInterfaceRef.SetHealth(1 - life / ProjectReferences.maxLife);
@@ -79,16 +77,6 @@ public class CarController : MonoBehaviour {
 	private void ShowLife () {
 		// Rounded, and never below 0.
 		ProjectReferences.InGameInterfaceRef.healthText.text = (life > 0 ? (int)(life + 0.5f) : 0) + "";
-	}
-
-	private int ClampLane (int lane) {
-		if(lane > lanes.Length - 1) {
-			lane = lanes.Length - 1;
-		}
-		if(lane < 0) {
-			lane = 0;
-		}
-		return lane;
 	}
 
 	private void KeyPressedEventHandler (KeyCode keyName) {
@@ -113,7 +101,7 @@ public class CarController : MonoBehaviour {
 		if(ProjectReferences.isPause) {
 			return;
 		}
-		int newLane = ClampLane(currentLane + direction);
+		int newLane = Mathf.Clamp(currentLane + direction, 0, lanes.Length - 1);
 		// At the edge of the road the car stays and no sound plays.
 		if(newLane != currentLane) {
 			currentLane = newLane;

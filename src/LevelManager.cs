@@ -72,6 +72,7 @@ public class LevelManager : MonoBehaviour {
 	public void StartLevel () {	
 		averageFPS = 0;	
 		pauseLevel = false;
+		ProjectReferences.isPause = pauseLevel;
 		
 		levelSpeed = 0;
         // The camera height spans 6 units: 5 below the start height at rest up to 1 above it at
