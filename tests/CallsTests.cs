@@ -122,4 +122,36 @@ public class CallsTests
 		SoundManager.SetFxVolume(-0.25f);
 		Assert.Equal(0.75f, SoundManager.fxVolume);
 	}
+
+	[Fact]
+	public void NewUserQueuesItsFieldsAndDesignEventsAreQueued()
+	{
+		NewWorld();
+		GA_Queue.Queued.Clear();
+		new GA_User().NewUser(GA_User.Gender.Female, 1990, 0);
+		var user = Assert.Single(GA_Queue.Queued);
+		Assert.Equal(GA_Submit.CategoryType.GA_User, user.Category);
+		Assert.Equal('F', user.Item["gender"]);
+		Assert.Equal("1990", user.Item["birth_year"]);
+		Assert.Equal("0", user.Item["friend_count"]);
+
+		new GA_User().NewUser(GA_User.Gender.Unknown, 0, null, null, null, null, null, null, null, null, "ad-1");
+		Assert.Equal("ad-1", GA_Queue.Queued[1].Item["android_ad_id"]);
+		Assert.Single(GA_Queue.Queued[1].Item);
+
+		StringWriter printed = new StringWriter();
+		TextWriter console = System.Console.Out;
+		System.Console.SetOut(printed);
+		try {
+			new GA_User().NewUser(GA_User.Gender.Unknown, 0, null);
+			ProjectReferences.GetItOnGooglePlay();
+		} finally {
+			System.Console.SetOut(console);
+		}
+		Assert.Contains("No data to send with NewUser event", printed.ToString());
+		Assert.Equal(GA_Submit.CategoryType.GA_User, GA_Queue.Queued[^2].Category);
+		Assert.Equal(GA_Submit.CategoryType.GA_Event, GA_Queue.Queued[^1].Category);
+		Assert.Equal("GetItOnGooglePlay", GA_Queue.Queued[^1].Item["event_id"]);
+		Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", printed.ToString());
+	}
 }
