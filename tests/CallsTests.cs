@@ -20,6 +20,22 @@ public class CallsTests
 		}
 	}
 
+	/// <summary>A started sound manager with its camera, music and effects on.</summary>
+	static SoundManager NewSoundManager()
+	{
+		NewWorld();
+		foreach (string clip in new[] { "MainSound", "Other", "Button3", "Minigun" }) {
+			Engine.RegisterResource("Sounds/" + clip, () => new AudioClip(clip));
+		}
+		SoundManager.musicOn = true;
+		SoundManager.fxOn = true;
+		SoundManager.StartSound();
+		SoundManager sound = new GameObject("Sound").AddComponent<SoundManager>();
+		sound.SetCamera(new GameObject("Main Camera"));
+		Engine.Step(0.02f);
+		return sound;
+	}
+
 	[Fact]
 	public void Md5SumGivesLowercaseHexWithLeadingZeros()
 	{
@@ -44,15 +60,7 @@ public class CallsTests
 	[Fact]
 	public void MusicFadesInAndANewLoopWaitsForTheOldToFadeOut()
 	{
-		NewWorld();
-		Engine.RegisterResource("Sounds/MainSound", () => new AudioClip("MainSound"));
-		Engine.RegisterResource("Sounds/Other", () => new AudioClip("Other"));
-		SoundManager.musicOn = true;
-		SoundManager.fxOn = true;
-		SoundManager.StartSound();
-		SoundManager sound = new GameObject("Sound").AddComponent<SoundManager>();
-		sound.SetCamera(new GameObject("Main Camera"));
-		Engine.Step(0.02f);
+		SoundManager sound = NewSoundManager();
 		sound.AddLoopSound("MainSound");
 		Assert.Equal(0f, sound.loopAudioSource.volume);
 		Frames(0.2f);
@@ -75,16 +83,7 @@ public class CallsTests
 	[Fact]
 	public void EffectsMuteResumeStopAndSwitches()
 	{
-		NewWorld();
-		Engine.RegisterResource("Sounds/MainSound", () => new AudioClip("MainSound"));
-		Engine.RegisterResource("Sounds/Button3", () => new AudioClip("Button3"));
-		Engine.RegisterResource("Sounds/Minigun", () => new AudioClip("Minigun"));
-		SoundManager.musicOn = true;
-		SoundManager.fxOn = true;
-		SoundManager.StartSound();
-		SoundManager sound = new GameObject("Sound").AddComponent<SoundManager>();
-		sound.SetCamera(new GameObject("Main Camera"));
-		Engine.Step(0.02f);
+		SoundManager sound = NewSoundManager();
 		sound.AddLoopSound("MainSound");
 		Frames(0.7f);
 		sound.AddFxSound("Button3", 0.5f);
