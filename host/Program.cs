@@ -215,6 +215,7 @@ static class Program {
 			} else if (renderer.material != null && renderer.material.GetFloat("_Cutoff") != 0) {
 				line += " cutoff " + renderer.material.GetFloat("_Cutoff").ToString("0.00");
 			}
+			line += " width " + go.transform.lossyScale.x.ToString("0.00");
 			Console.WriteLine(line);
 		}
 		foreach (AudioSource source in Sources()) {

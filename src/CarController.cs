@@ -66,11 +66,12 @@ public class CarController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The health bar's _Cutoff holds the lost part, so the life left is maxLife times the rest.
+	/// The health bar's _Cutoff holds the lost part, so the life left is maxLife times the rest. The
+	/// bar never shows less than 0.02 lost, so at that floor the life is full.
 	/// </summary>
 	public void UpdateCarLife () {
 		float lost = ProjectReferences.InGameInterfaceRef.healthBar.material.GetFloat("_Cutoff");
-		life = ProjectReferences.maxLife * (1 - lost);
+		life = lost <= 0.02f ? ProjectReferences.maxLife : ProjectReferences.maxLife * (1 - lost);
 		ShowLife();
 	}
 

@@ -143,6 +143,7 @@ public class ProjectReferences : MonoBehaviour {
 		SaveManager.Load(SaveManager.SavedItems.MusicVolume, out SoundManager.musicOn, true);
 		SoundManager.StartSound();
 		
+		gameOver										= false;
 		distance										= 0;
 		
 		currentLevel 									= 0;
