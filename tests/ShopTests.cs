@@ -70,6 +70,9 @@ public class ShopTests
 		Shows(look, "CoinValueTextUpgrades: 100", "TimeValueText: 10 $", "HealthValueText: 5 $", "AccValueText: 15 $");
 		look = game.Do("click AddTime;click AddLife;click AddAcc");
 		Shows(look, "CoinValueTextUpgrades: 70", "TimeValueText: 16 $", "HealthValueText: 11 $", "AccValueText: 21 $");
+		// The bars show maxTime / 100 and acceleration / 100.
+		Assert.Matches(@"picture timeBar at \(.*\) width 0\.21\n", look);
+		Assert.Matches(@"picture accBar at \(.*\) width 0\.11\n", look);
 		look = game.Do("click PlayGameButton;wait 2");
 		// 21 s on the clock, over a second gone.
 		Shows(look, "HudCoins: 70", "HudTime: 19");
