@@ -108,9 +108,10 @@ public class LevelManager : MonoBehaviour {
 
         // Defaults to true, so a first run with no saved value shows the tutorial.
         SaveManager.Load(SaveManager.SavedItems.showTutorial, out showTutorial, true);
-        // The tutorial always begins at its first stage; GenerateLevel reapplies that stage's
-        // settings every frame while the flag stays set.
+        // The tutorial always begins at its first stage, also after one left halfway; GenerateLevel
+        // reapplies that stage's settings every frame while the flag stays set.
         showTutorial1 = true;
+        showTutorial2 = showTutorial3 = false;
         if(showTutorial)
         {
             Debug.Log("dc????");
