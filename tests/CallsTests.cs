@@ -78,6 +78,16 @@ public class CallsTests
 		Assert.True(sound.loopAudioSource.isPlaying);
 		Frames(0.6f);
 		Assert.Equal(1f, sound.loopAudioSource.volume);
+
+		SoundManager.SetMusicVolume(-2f);
+		Engine.Step(0.02f);
+		Assert.Equal(0f, sound.loopAudioSource.volume);
+		SoundManager.SetMusicVolume(0.5f);
+		Engine.Step(0.02f);
+		Assert.Equal(0.5f, sound.loopAudioSource.volume);
+		SoundManager.SetMusicVolume(2f);
+		Engine.Step(0.02f);
+		Assert.Equal(1f, sound.loopAudioSource.volume);
 	}
 
 	[Fact]
