@@ -228,9 +228,9 @@ static class Scenes {
 		GameObject right = Obj("HUDTopRight", hudRoot.transform, 6.5f, 5);
 		right.AddComponent<ArrangeRight>();
 		hud.collectableObjects = new GameObject[] {
-			Picture("CoinIcon", left.transform, 0.6f, -0.6f, 0.6f, 0.6f).gameObject,
-			Picture("HealthIcon", left.transform, 0.6f, -1.4f, 0.6f, 0.6f).gameObject,
-			Picture("TimeIcon", left.transform, 0.6f, -2.2f, 0.6f, 0.6f).gameObject
+			Picture("CoinIcon", left.transform, 0.6f, -0.6f, 1, 1).gameObject,
+			Picture("HealthIcon", left.transform, 0.6f, -1.4f, 1, 1).gameObject,
+			Picture("TimeIcon", left.transform, 0.6f, -2.2f, 1, 1).gameObject
 		};
 		hud.coinText = Text("HudCoins", left.transform, 1.4f, -0.6f, "0");
 		hud.healthBar = Picture("HealthBar", Obj("HealthBarHolder", left.transform, 2.8f, -1.4f).transform, 0, 0, 2.5f, 0.4f);
