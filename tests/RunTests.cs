@@ -133,6 +133,17 @@ public class RunTests
 	}
 
 	[Fact]
+	public void TutorialLeftHalfwayStartsAgainWithCars()
+	{
+		using HostRun game = new HostRun(null, "--seed", "3");
+		string look = Drive(game, Do(game, Road + ";wait 1"), "text InfoBarText: Avoid some obstacles\n", "Bot");
+		look = Do(game, "click MenuButton;wait 0.6;click RestartButton;wait 6");
+		Assert.Contains("text InfoBarText: Hit some cars \n", look);
+		Assert.Contains(Things(look), t => t.Name.StartsWith("Bot"));
+		Assert.DoesNotContain(Things(look), t => t.Name.StartsWith("Obstacle"));
+	}
+
+	[Fact]
 	public void InGameMenuPausesTheRunAndItsClockSwitchesSoundsAndLeadsOn()
 	{
 		string prefs = HostRun.NewPrefs("showTutorial=0");

@@ -36,7 +36,10 @@ public class ShopTests
 		string output = game.Do("click MoreGamesButton;click LogoButton");
 		Assert.Contains("utm-medium=more-games-lostScreen&", output);
 		Assert.Contains("utm-medium=logo-lostScreen&", output);
-		Assert.Contains("object PlayButton at", game.Do("click MainMenuButton;wait 2"));
+		// A new run plays on: the last run's game over is not carried into it.
+		look = game.Do("click RestartButton;wait 3");
+		Assert.Contains("scene Testing_torrinia", look);
+		Assert.Matches(@"text HudTime: 2[6-9]\n", look);
 	}
 
 	[Fact]
@@ -59,6 +62,7 @@ public class ShopTests
 			Assert.Contains("GA queued GA_Event: event_id=Thumb" + (i + 1), output);
 			Assert.Contains("OpenURL: http://www.racing-portal.example/game/" + thumbs[i] + "/?utm-source=&utm-medium=congrats-thumb" + (i + 1) + "&", output);
 		}
+		Assert.Contains("object PlayButton at", game.Do("click MainMenuButton;wait 2"));
 	}
 
 	[Fact]
