@@ -3,8 +3,7 @@ using System;
 
 namespace UnityEngine {
 	public enum RuntimePlatform {
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-		LinuxPlayer = 13, WebGLPlayer = 17, WP8Player = 20
+		OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 20
 	}
 
 	/// <summary>Nothing is opened: links and page scripts are printed to standard output.</summary>
@@ -12,7 +11,6 @@ namespace UnityEngine {
 		public static RuntimePlatform platform { get { return Engine.Platform; } }
 		public static string absoluteURL { get { return ""; } }
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int loadedLevel { get; internal set; } = -1;
 
 		public static void OpenURL(string url) {
 			Console.Out.WriteLine("OpenURL: " + url);
@@ -40,15 +38,10 @@ namespace UnityEngine {
 	public static class Time {
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1;
 
 		internal static void Reset() {
-			deltaTime = unscaledDeltaTime = time = unscaledTime = 0;
-			frameCount = 0;
+			deltaTime = unscaledDeltaTime = 0;
 			timeScale = 1;
 		}
 	}

@@ -1,9 +1,6 @@
 // Stand-in for the Unity engine's audio (sources and clips play nothing), so the game's scripts run without Unity.
 namespace UnityEngine {
 	public class AudioClip : Object {
-		public AudioClip() {
-		}
-
 		public AudioClip(string name) {
 			this.name = name;
 		}
@@ -41,7 +38,7 @@ namespace UnityEngine {
 			playing = false;
 		}
 
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1) {
+		public void PlayOneShot(AudioClip clip, float volumeScale) {
 			lastOneShot = clip;
 			oneShotCount++;
 		}

@@ -32,22 +32,6 @@ namespace UnityEngine {
 			Engine.AddInvoke(this, methodName, time);
 		}
 
-		public void CancelInvoke() {
-			Engine.invokes.RemoveAll(p => ReferenceEquals(p.target, this));
-		}
-
-		public void CancelInvoke(string methodName) {
-			Engine.invokes.RemoveAll(p => ReferenceEquals(p.target, this) && p.method == methodName);
-		}
-
-		public bool IsInvoking() {
-			return Engine.invokes.Exists(p => ReferenceEquals(p.target, this));
-		}
-
-		public bool IsInvoking(string methodName) {
-			return Engine.invokes.Exists(p => ReferenceEquals(p.target, this) && p.method == methodName);
-		}
-
 		/// <summary>Runs the routine to its first yield now; after that one step a frame.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine) {
 			Coroutine coroutine = new Coroutine { owner = this, routine = routine, frame = Engine.frame };
@@ -55,10 +39,6 @@ namespace UnityEngine {
 				Engine.coroutines.Add(coroutine);
 			}
 			return coroutine;
-		}
-
-		public void StopAllCoroutines() {
-			Engine.coroutines.RemoveAll(c => ReferenceEquals(c.owner, this));
 		}
 	}
 

@@ -68,12 +68,9 @@ namespace UnityEngine {
 		/// </summary>
 		public static void Step(float deltaTime) {
 			frame++;
-			Time.frameCount = frame;
 			Time.unscaledDeltaTime = deltaTime;
 			Time.deltaTime = deltaTime * Time.timeScale;
-			Time.unscaledTime += deltaTime;
 			time += Time.deltaTime;
-			Time.time = (float)time;
 			for (int round = 0; round < 100; round++) {
 				MonoBehaviour[] waiting = scripts.Where(s => s.isOn && !s.started).ToArray();
 				if (waiting.Length == 0) {
@@ -129,12 +126,12 @@ namespace UnityEngine {
 
 		/// <summary>
 		/// One touch for the next frame only. As in the engine, a touch also moves the mouse there and
-		/// holds Fire1 (pressed on Began, released on Ended or Canceled).
+		/// holds Fire1 (pressed on Began, released on Ended).
 		/// </summary>
 		public static void AddTouch(Vector2 screenPosition, TouchPhase phase) {
 			Input.touches.Add(new Touch { position = screenPosition, phase = phase });
 			Input.mousePosition = screenPosition;
-			Input.fire1 |= phase != TouchPhase.Ended && phase != TouchPhase.Canceled;
+			Input.fire1 |= phase != TouchPhase.Ended;
 			Input.fire1Down |= phase == TouchPhase.Began;
 		}
 
@@ -185,7 +182,6 @@ namespace UnityEngine {
 			Screen.height = 768;
 			Screen.showCursor = true;
 			PlayerPrefs.FilePath = PlayerPrefs.FilePath;
-			Application.loadedLevel = -1;
 			Application.loadedLevelName = "";
 			QuitRequested = false;
 			Platform = RuntimePlatform.LinuxPlayer;
@@ -247,7 +243,6 @@ namespace UnityEngine {
 					DestroyNow(go);
 				}
 			}
-			Application.loadedLevel = buildIndex;
 			Application.loadedLevelName = scene.name;
 			Batch(() => {
 				scene.build();

@@ -14,9 +14,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") {
-		}
-
 		public GameObject(string name) {
 			this.name = name;
 			isAsset = Engine.assetMode;
@@ -81,40 +78,14 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public T[] GetComponents<T>() {
-			List<T> found = new List<T>();
-			foreach (Component c in components) {
-				if (!c.destroyed && c is T t) {
-					found.Add(t);
-				}
-			}
-			return found.ToArray();
-		}
-
-		public void SendMessage(string methodName) {
-			SendMessage(methodName, null, false);
-		}
-
-		public void SendMessage(string methodName, object value) {
-			SendMessage(methodName, value, true);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options) {
-			SendMessage(methodName, null, false);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options) {
-			SendMessage(methodName, value, true);
-		}
-
 		/// <summary>Calls the method by name (private ones too) on every script here; no receiver is no error.</summary>
-		void SendMessage(string methodName, object value, bool hasValue) {
+		public void SendMessage(string methodName, SendMessageOptions options) {
 			if (!activeInHierarchy) {
 				return;
 			}
 			foreach (Component c in components.ToArray()) {
 				if (c is MonoBehaviour && !c.destroyed) {
-					Engine.Call(c, methodName, value, hasValue);
+					Engine.Call(c, methodName);
 				}
 			}
 		}
@@ -132,11 +103,6 @@ namespace UnityEngine {
 			set { owner.name = value; }
 		}
 
-		public string tag {
-			get { return owner.tag; }
-			set { owner.tag = value; }
-		}
-
 		/// <summary>The old shortcut to the object's Collider.</summary>
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
@@ -145,30 +111,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T>() {
 			return owner.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type) {
-			return owner.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>() {
-			return owner.GetComponents<T>();
-		}
-
-		public void SendMessage(string methodName) {
-			owner.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value) {
-			owner.SendMessage(methodName, value);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options) {
-			owner.SendMessage(methodName, options);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options) {
-			owner.SendMessage(methodName, value, options);
 		}
 	}
 }

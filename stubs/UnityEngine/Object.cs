@@ -90,7 +90,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { DontRequireReceiver }
 
 	[AttributeUsage(AttributeTargets.All)]
 	public sealed class NotRenamedAttribute : Attribute {

@@ -33,10 +33,7 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
-
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public struct LayerMask {
@@ -45,25 +42,20 @@ namespace UnityEngine {
 		public static implicit operator int(LayerMask mask) {
 			return mask.value;
 		}
-
-		public static implicit operator LayerMask(int value) {
-			return new LayerMask { value = value };
-		}
 	}
 
 	public static class Physics {
-		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 
 		/// <summary>The nearest enabled collider of an active object on a layer in the mask; a ray starting inside a box does not hit it.</summary>
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) {
 			hitInfo = new RaycastHit();
 			bool found = false;
 			foreach (Collider c in Colliders(layerMask)) {
 				float distance;
 				if (Hits(c.bounds, ray, out distance) && distance <= maxDistance && (!found || distance < hitInfo.distance)) {
 					found = true;
-					hitInfo = new RaycastHit { collider = c, distance = distance, point = ray.origin + ray.direction * distance };
+					hitInfo = new RaycastHit { collider = c, distance = distance };
 				}
 			}
 			return found;

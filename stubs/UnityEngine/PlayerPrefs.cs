@@ -39,17 +39,13 @@ namespace UnityEngine {
 			}
 		}
 
-		public static bool HasKey(string key) {
-			return Values.ContainsKey(key);
-		}
-
-		public static int GetInt(string key, int defaultValue = 0) {
+		public static int GetInt(string key, int defaultValue) {
 			string s;
 			int value;
 			return Values.TryGetValue(key, out s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0) {
+		public static float GetFloat(string key, float defaultValue) {
 			string s;
 			float value;
 			return Values.TryGetValue(key, out s) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
@@ -70,11 +66,6 @@ namespace UnityEngine {
 
 		public static void SetString(string key, string value) {
 			Set(key, (value ?? "").Replace('\n', ' ').Replace('\r', ' '));
-		}
-
-		public static void DeleteAll() {
-			Values.Clear();
-			Save();
 		}
 
 		public static void Save() {

@@ -19,7 +19,6 @@ namespace UnityEngine {
 
 	public class Renderer : Component {
 		Material ownMaterial;
-		public bool enabled = true;
 
 		/// <summary>The drawn size before scaling; bounds is this box scaled by the object's world scale, at its position.</summary>
 		public Vector3 size = Vector3.one;
@@ -52,11 +51,6 @@ namespace UnityEngine {
 	}
 
 	public class Texture2D : Texture {
-		public Texture2D() {
-		}
-
-		public Texture2D(int width, int height) {
-		}
 	}
 
 	public class TextMesh : Component {

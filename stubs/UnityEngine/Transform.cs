@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Transform (the object hierarchy), so the game's scripts run without Unity.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -8,7 +7,7 @@ namespace UnityEngine {
 	/// position plus the local position scaled by the parent's world scale; rotations are only
 	/// stored and added along the hierarchy (they do not turn positions).
 	/// </summary>
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
 
@@ -35,10 +34,6 @@ namespace UnityEngine {
 
 		public Transform GetChild(int index) {
 			return children[index];
-		}
-
-		public IEnumerator GetEnumerator() {
-			return children.ToArray().GetEnumerator();
 		}
 
 		public Vector3 lossyScale {
