@@ -224,7 +224,7 @@ static class Program {
 			}
 			int heard;
 			heardOneShots.TryGetValue(source, out heard);
-			if (source.oneShotCount > heard && source.lastOneShot != null) {
+			if (source.oneShotCount > heard && source.lastOneShot != null && source.volume > 0) {
 				Console.WriteLine("sound " + source.lastOneShot.name + " once (" + (source.oneShotCount - heard) + " one-shots since the last look)");
 			}
 			heardOneShots[source] = source.oneShotCount;

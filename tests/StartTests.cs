@@ -65,7 +65,9 @@ public class StartTests
 			Assert.Contains("text MusicText: Music: Off", look);
 			Assert.Contains("text SoundText: Sound: Off", look);
 			Assert.Contains("sound MainSound volume 0.00", look);
-			Assert.Contains("object PlayButton at", game.Do("click CloseButtonSettings;wait 2"));
+			look = game.Do("click CloseButtonSettings;wait 2");
+			Assert.Contains("object PlayButton at", look);
+			Assert.DoesNotContain("sound Button3", look);
 		}
 		using HostRun again = new HostRun(prefs, "--phone");
 		string title = again.Do("wait 11;click play-btn;wait 2");
