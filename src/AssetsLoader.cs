@@ -127,7 +127,7 @@ public class AssetsLoader : MonoBehaviour {
 		
 		// loadInterface is set only by LoadInterfaceInNewLevel. In that case the interface is
 		// instantiated into the freshly loaded scene instead of just finishing the level
-		// transition.
+		// transition, and only its own completion handler runs.
 		if(loadInterface)
 		{
 			ContinueLoadingInterfaceInNewScene();
@@ -135,9 +135,8 @@ public class AssetsLoader : MonoBehaviour {
 		else
 		{
 			LoadingScriptInstance.ContinueLevelTransition();			
+			LoadingEvents.onNegativeLoadingTransitionDone += LoadingLevelComplete;
 		}
-		
-		LoadingEvents.onNegativeLoadingTransitionDone += LoadingLevelComplete;
 	}
 
 	private void LoadingLevelComplete()

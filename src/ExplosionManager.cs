@@ -29,12 +29,15 @@ public class ExplosionManager : MonoBehaviour {
 		ProjectReferences.CustomTweenRef.CustomTweenType("MoveTo",smallExplosion[smallExplosionIndex],position.x,ypoz,-60f);
 		activeExplosions.Add(smallExplosion[smallExplosionIndex]);
 		// Each call schedules one disable that removes the oldest active entry, so
-		// activeExplosions behaves as a first-in, first-out queue.
+		// activeExplosions behaves as a first-in, first-out queue. An object reused before its
+		// disable stays on until its last entry goes.
 		Invoke("DisableSmallExplosion",2.1f);
 	}
 
 	private void DisableSmallExplosion(){
-		activeExplosions[0].SetActive(false);
+		GameObject explosion=activeExplosions[0];
 		activeExplosions.RemoveAt(0);
+		if(!activeExplosions.Contains(explosion))
+			explosion.SetActive(false);
 	}
 }

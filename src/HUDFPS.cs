@@ -29,7 +29,8 @@ public class HUDFPS : MonoBehaviour {
 		timeleft -= Time.deltaTime;
 		// Adds this frame's rate scaled by timeScale, so a paused game (timeScale 0) accumulates
 		// nothing. Example: at deltaTime 0.02 and timeScale 1 this adds 50.
-		accum += Time.timeScale/Time.deltaTime;
+		if(Time.deltaTime > 0)
+			accum += Time.timeScale/Time.deltaTime;
 		++frames;
 		
 		// Interval ended - update display text and start new interval

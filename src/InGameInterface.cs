@@ -76,6 +76,7 @@ public class InGameInterface : MonoBehaviour {
 		// Marks the banner as closing so DisableCamera may switch off the popup camera.
 		allowDisable = true;
 		ProjectReferences.CustomTweenRef.CustomTweenType("MoveTo",infoBar.gameObject,0,107,0,0.3f,iTween.EaseType.linear,true,"OnCompleteTween",null,0,string.Empty);
+		Invoke("DisableCamera",1f);
 	}
 
 	public void HideTutorial(){
@@ -87,7 +88,8 @@ public class InGameInterface : MonoBehaviour {
 	}
 
 	void DisableCamera(){
-		if(allowDisable){
+		// A popup opened since the hide keeps the camera it shows on.
+		if(allowDisable && !ProjectReferences.popupIsActive){
 			ProjectReferences.popupCameraRef.SetActive(false);
 		}
 	}

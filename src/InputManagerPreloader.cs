@@ -62,6 +62,7 @@ public class InputManagerPreloader : MonoBehaviour
 				ButtonEvents.TriggerClickEvent(hit.collider.name);
 				touchClicked = true;
 			}
+			hoverObject = hit.collider.name;
 			ButtonEvents.TriggerHoverEvent(hit.collider.name);
 			Debug.Log(hoverObject);
 			touchPressed = true;

@@ -408,9 +408,8 @@ public class LevelManager : MonoBehaviour {
 		if(ProjectReferences.distance > ProjectReferences.levelDistance)
 		{
 
-			// Division, not subtraction: e.g. 1200 over 1000 leaves 1.2, so almost all overshoot
-			// is dropped.
-			ProjectReferences.distance/=ProjectReferences.levelDistance;
+			// The overshoot carries into the next level: e.g. 1200 leaves 200.
+			ProjectReferences.distance-=ProjectReferences.levelDistance;
 			ProjectReferences.currentLevel++;
 			ProjectReferences.maxLevelSpeed += 2;
 			ProjectReferences.distanceToNextBot+= 2;

@@ -265,14 +265,14 @@ public class SoundManager : MonoBehaviour {
 					loopAudioSource.volume = _maxVolume * musicVolume;
 				}
 				
+				// Without fade-in the clip just replaces the old one. A loop that is already
+				// playing fades out first, and Update then starts this clip. Otherwise the clip
+				// starts silent and fades in.
 				if(!_fadeIn)
 				{
 					StartLoopSound (loop);
 				}
-				
-				// A loop that is already playing fades out first, and Update then starts this
-				// clip. Otherwise the clip starts silent and fades in.
-				if(loopAudioSource.isPlaying)
+				else if(loopAudioSource.isPlaying)
 				{
 					fadeOutLoop = true;
 					fadeOutComplete = false;
@@ -497,15 +497,19 @@ public class SoundManager : MonoBehaviour {
 	{
 		Debug.Log("STOP ALL SOUNDS");
 		
-		// Errors, such as a source that was never created, are ignored.
+		// A loop source that was never created is skipped, so the effects still stop; other
+		// errors are ignored.
 		try
 		{
-			loopAudioSource.volume = 0;
-			
-			if(loopAudioSource.isPlaying)
+			if(loopAudioSource != null)
 			{
-				loopAudioSource.Stop();
-				loopAudioSource.clip = null;
+				loopAudioSource.volume = 0;
+				
+				if(loopAudioSource.isPlaying)
+				{
+					loopAudioSource.Stop();
+					loopAudioSource.clip = null;
+				}
 			}
 			
 			fxAudioSource.volume = 0;
@@ -614,13 +618,13 @@ public class SoundManager : MonoBehaviour {
 			{
 				canStartSound = true;
 				targetAudioSource.volume = 0;
-				// Set for any source, and it also releases a pending new loop in Update.
-				fadeOutComplete = true;
 				targetAudioSource.Stop();
 				targetAudioSource.clip = null;
 				
 				if(targetAudioSource == loopAudioSource)
 				{
+					// Only the loop's own fade-out releases a pending new loop in Update.
+					fadeOutComplete = true;
 					fadeOutLoop = false;
 				}
 				else if(targetAudioSource == fxAudioSource)

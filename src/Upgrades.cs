@@ -222,7 +222,9 @@ public class Upgrades : MonoBehaviour {
 				
 				ProjectReferences.maxTime = ProjectReferences.maxTime + timeBonusValue;
 				
-				currentTimeUpgrade = currentTimeUpgrade + 1;
+				// Only a step above the default counts toward the price.
+				if(ProjectReferences.maxTime > ProjectReferences.defaultTIme)
+					currentTimeUpgrade = currentTimeUpgrade + 1;
 			}
 			else
 			{
@@ -262,7 +264,8 @@ public class Upgrades : MonoBehaviour {
 				
 				ProjectReferences.maxLife = ProjectReferences.maxLife + lifeBonusValue;
 				
-				currentLifeUpgrade = currentLifeUpgrade + 1;
+				if(ProjectReferences.maxLife > ProjectReferences.defaultLife)
+					currentLifeUpgrade = currentLifeUpgrade + 1;
 			}
 			else
 			{
@@ -300,7 +303,8 @@ public class Upgrades : MonoBehaviour {
 		
 				ProjectReferences.acceleration = ProjectReferences.acceleration + accBonusValue;
 				
-				currentAccelerationUpgrade = currentAccelerationUpgrade+ 1;
+				if(ProjectReferences.acceleration > ProjectReferences.defaultAcceleration)
+					currentAccelerationUpgrade = currentAccelerationUpgrade+ 1;
 			}
 			else
 			{

@@ -88,6 +88,12 @@ public class CallsTests
 		SoundManager.SetMusicVolume(2f);
 		Engine.Step(0.02f);
 		Assert.Equal(1f, sound.loopAudioSource.volume);
+
+		// Without fade-in the new loop just replaces the old one at full volume.
+		sound.AddLoopSound("MainSound", false);
+		Frames(0.2f);
+		Assert.Equal("MainSound", sound.loopAudioSource.clip.name);
+		Assert.Equal(1f, sound.loopAudioSource.volume);
 	}
 
 	[Fact]

@@ -123,6 +123,9 @@ public class RunTests
 			string real = Do(game, "wait 1");
 			Assert.Contains("picture InfoBar at (0.0, 206.0,", real);
 			Assert.Contains("text HudTime: 29\n", real);
+			// A menu opened as the banner goes keeps the camera it shows on, and closes.
+			Assert.Contains("camera Popup Camera", Do(game, "click MenuButton;wait 1"));
+			Assert.DoesNotContain("object CloseButton", Do(game, "click CloseButton;wait 0.6"));
 		}
 		Assert.Contains("showTutorial=0\n", File.ReadAllText(prefs));
 		using HostRun again = new HostRun(prefs, "--seed", "3");
@@ -305,9 +308,10 @@ public class RunTests
 				Assert.Contains("sound New_Level once", next);
 				Assert.InRange(Num(next, "HudDistance: "), level * 1000, level * 1000 + 3);
 			}
-			// The banner drops in, then goes back up.
+			// The banner drops in, then goes back up, and its camera goes off.
 			if (level > 0 && (since == 20 || since == 100)) {
 				Assert.InRange(Num(next, "picture InfoBar at (0.0, "), since == 20 ? 203.8f : 206f, since == 20 ? 204.2f : 206f);
+				Assert.Equal(since == 20, HostRun.Look(next).Contains("camera Popup Camera"));
 			}
 			look = next;
 		}

@@ -28,10 +28,12 @@ public class ShopTests
 		using HostRun game = new HostRun(prefs, "--seed", "3");
 		string look = game.Do(Title + ";click PlayButton;wait 40");
 		Assert.DoesNotContain("error: ", look);
-		// Level 1 reached, two coin bonuses of 10 on top of the 7 saved, 1000 for the level + 275.
-		Shows(look, "HIGHSCORE: New high score!", "LevelText: 1", "CoinsLevel: 20", "CoinValueText: 27", "DistanceText: 1275");
+		// The screen loads into the title scene and is announced once.
+		Assert.DoesNotContain("LoadingLevelComplete", look.Substring(look.IndexOf("interface loaded-> GameOver")));
+		// Level 1 reached, two coin bonuses of 10 on top of the 7 saved, 1000 for the level + 274.
+		Shows(look, "HIGHSCORE: New high score!", "LevelText: 1", "CoinsLevel: 20", "CoinValueText: 27", "DistanceText: 1274");
 		string saved = File.ReadAllText(prefs);
-		Assert.Contains("TotalScore=1275", saved);
+		Assert.Contains("TotalScore=1274", saved);
 		Assert.Contains("Coins=27", saved);
 		string output = game.Do("click MoreGamesButton;click LogoButton");
 		Assert.Contains("utm-medium=more-games-lostScreen&", output);
