@@ -12,10 +12,10 @@ public class LoadingScript : MonoBehaviour {
         // Starts at y 82, covers the view at 100 and leaves at 110; each leg takes speed seconds.
         gameObject.transform.position = new Vector3(0, 82, 0);
         Debug.Log("1. Show loading interface");
-        ProjectReferences.CustomTweenRef.CustomTweenType("MoveTo", gameObject, 0, 100, 0, speed, iTween.EaseType.linear, false, "BeginLoadinInterfaceProcess", gameObject, 0, string.Empty);
+        ProjectReferences.CustomTweenRef.CustomTweenType("MoveTo", gameObject, 0, 100, 0, speed, iTween.EaseType.linear, false, "BeginLoadingInterfaceProcess", gameObject, 0, string.Empty);
 	}
 	
-	void BeginLoadinInterfaceProcess()
+	void BeginLoadingInterfaceProcess()
 	{
         Debug.Log("Bau");
         // Listeners swap the screen now, then call ContinueInterfaceTransition to finish.

@@ -31,17 +31,17 @@ public class PopupManager : MonoBehaviour
 	}
     
 
-	IEnumerator FadeInBlack(float time,float maxAplpa)
+	IEnumerator FadeInBlack(float time,float maxAlpha)
 	{
         Color c = rend.color;
-        while (c.a < maxAplpa)
+        while (c.a < maxAlpha)
         {
             // Alpha changes 1/time per second, so a full 0..1 change takes time seconds.
             c.a += Time.deltaTime / time;
             rend.color = c;
             yield return null;
         }
-        c.a = maxAplpa;
+        c.a = maxAlpha;
         rend.color = c;
 	}
 

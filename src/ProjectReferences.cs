@@ -56,7 +56,7 @@ public class ProjectReferences : MonoBehaviour {
 	public static float distance;
 	
 	public static float defaultAcceleration = 10f;
-	public static float defaultTIme = 20;
+	public static float defaultTime = 20;
 	public static float defaultLife = 100f;
 	
 	/// <summary>
@@ -129,7 +129,7 @@ public class ProjectReferences : MonoBehaviour {
 	{
 		SaveManager.Load(SaveManager.SavedItems.Acceleration, out acceleration, defaultAcceleration);
 		SaveManager.Load(SaveManager.SavedItems.MaxLife, out maxLife, defaultLife);
-		SaveManager.Load(SaveManager.SavedItems.MaxTime, out maxTime, defaultTIme);
+		SaveManager.Load(SaveManager.SavedItems.MaxTime, out maxTime, defaultTime);
 		SaveManager.Load(SaveManager.SavedItems.Coins, out coins, 0);
 	}
 	/// <summary>

@@ -10,7 +10,7 @@ public class RoadObstacle : MonoBehaviour {
 	
 	Transform 								currentObstacle;
 	
-	List<Transform>							childrens = new List<Transform>();
+	List<Transform>							children = new List<Transform>();
 	List<Vector3>							positions = new List<Vector3>();
 	List<Vector3>							rotations = new List<Vector3>();
 	
@@ -27,7 +27,7 @@ public class RoadObstacle : MonoBehaviour {
 		currentObstacle = transform;
 		for(int i = 0; i < currentObstacle.childCount; i++)
 		{
-			childrens.Add(currentObstacle.GetChild(i));
+			children.Add(currentObstacle.GetChild(i));
 			positions.Add(currentObstacle.GetChild(i).localPosition);
 			rotations.Add(currentObstacle.GetChild(i).localEulerAngles);
 		}

@@ -31,7 +31,7 @@ public class TitleScreenManager : MonoBehaviour {
 	public void EnableInterface()
 	{
 		Debug.Log("EnableTitleScreen");
-		ButtonEvents.onButtonClick += PerformClickActionsTItleScreen;
+		ButtonEvents.onButtonClick += PerformClickActionsTitleScreen;
 		
 		KeyEvents.onKeyPressed += KeyPressedEventHandler;
 	}
@@ -39,7 +39,7 @@ public class TitleScreenManager : MonoBehaviour {
 	public void DisableInterface()
 	{
         Debug.Log("DISABLE TITLE SCREEN");
-		ButtonEvents.onButtonClick -= PerformClickActionsTItleScreen;
+		ButtonEvents.onButtonClick -= PerformClickActionsTitleScreen;
 
 		KeyEvents.onKeyPressed -= KeyPressedEventHandler;
 
@@ -76,7 +76,7 @@ public class TitleScreenManager : MonoBehaviour {
 		}
 	}
 	
-	private void PerformClickActionsTItleScreen(string buttonName)
+	private void PerformClickActionsTitleScreen(string buttonName)
 	{
 		Debug.Log ("title:" + buttonName);
 

@@ -38,14 +38,14 @@ public class Upgrades : MonoBehaviour {
 
 		// Values above 500 are treated as invalid and reset to the defaults.
 		if(ProjectReferences.maxTime>500)
-			ProjectReferences.maxTime = (int)ProjectReferences.defaultTIme ;
+			ProjectReferences.maxTime = (int)ProjectReferences.defaultTime ;
 		if(ProjectReferences.maxLife>500)
 			ProjectReferences.maxLife = (int)ProjectReferences.defaultLife ;
 		if(ProjectReferences.acceleration>500)
 			ProjectReferences.acceleration = (int)ProjectReferences.defaultAcceleration ;
 	
 		// Steps bought are the distance above the default, floored at 0.
-		currentTimeUpgrade =(int)(ProjectReferences.maxTime 	- ProjectReferences.defaultTIme);
+		currentTimeUpgrade =(int)(ProjectReferences.maxTime 	- ProjectReferences.defaultTime);
 		currentLifeUpgrade =(int)(ProjectReferences.maxLife 	- ProjectReferences.defaultLife);
 		currentAccelerationUpgrade =(int)(ProjectReferences.acceleration 	- ProjectReferences.defaultAcceleration);		
 		
@@ -223,7 +223,7 @@ public class Upgrades : MonoBehaviour {
 				ProjectReferences.maxTime = ProjectReferences.maxTime + timeBonusValue;
 				
 				// Only a step above the default counts toward the price.
-				if(ProjectReferences.maxTime > ProjectReferences.defaultTIme)
+				if(ProjectReferences.maxTime > ProjectReferences.defaultTime)
 					currentTimeUpgrade = currentTimeUpgrade + 1;
 			}
 			else
