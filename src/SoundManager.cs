@@ -130,38 +130,38 @@ public class SoundManager : MonoBehaviour {
 	/// </summary>
 	public static void SetMusicVolume(float adjustPercent)
 	{
-		float old = musicVolume;
-		old += adjustPercent * maxMusicVolume;
+		float volume = musicVolume;
+		volume += adjustPercent * maxMusicVolume;
 		
-		if(old > maxMusicVolume)
+		if(volume > maxMusicVolume)
 		{
-			old = maxMusicVolume;
+			volume = maxMusicVolume;
 		}
 		
-		if(old < 0)
+		if(volume < 0)
 		{
-			old = 0f;
+			volume = 0f;
 		}
 		
-		musicVolume = old;
+		musicVolume = volume;
 	}
 	
 	public static void SetFxVolume(float adjustPercent)
 	{
-		float old = fxVolume;
-		old += adjustPercent * maxFxVolume;
+		float volume = fxVolume;
+		volume += adjustPercent * maxFxVolume;
 		
-		if(old > maxFxVolume)
+		if(volume > maxFxVolume)
 		{
-			old = maxFxVolume;
+			volume = maxFxVolume;
 		}
 		
-		if(old < 0)
+		if(volume < 0)
 		{
-			old = 0f;
+			volume = 0f;
 		}
 		
-		fxVolume = old;
+		fxVolume = volume;
 	}
 	
 	
