@@ -64,14 +64,14 @@ public class RoadManager : MonoBehaviour {
 		
 		currentTile = 0;
 		
-		activeTiles[0] = availableTiles[0] as GameObject;
+		activeTiles[0] = availableTiles[0];
 		activeTiles[0].SetActive(true);
-		activeTilesComponents[0] = activeTiles[0].AddComponent<RoadTile>() as RoadTile;
+		activeTilesComponents[0] = activeTiles[0].AddComponent<RoadTile>();
 		activeTilesComponents[0].MakeReferences();
 		activeTiles[0].transform.localPosition = new Vector3(0, 0, -100f);
 		
 		activeTiles[1] = availableTiles[availableTilesCount];
-		activeTilesComponents[1] = activeTiles[1].AddComponent<RoadTile>() as RoadTile;
+		activeTilesComponents[1] = activeTiles[1].AddComponent<RoadTile>();
 		activeTilesComponents[1].MakeReferences();
 		activeTiles[1].SetActive(true);
 		
@@ -103,7 +103,7 @@ public class RoadManager : MonoBehaviour {
 			}
 			// RoadTile removes itself when it passes -100, so each reused tile gets a new
 			// component.
-			activeTilesComponents[1] = activeTiles[1].AddComponent<RoadTile>() as RoadTile;
+			activeTilesComponents[1] = activeTiles[1].AddComponent<RoadTile>();
 			activeTilesComponents[1].MakeReferences();
 		
 			// The shift is -speed rather than 0, which makes up for the frame's movement so tiles
@@ -131,7 +131,7 @@ public class RoadManager : MonoBehaviour {
 			changeTile = true;
 			
 			activeTiles[1] = availableTiles[currentTile];
-			activeTilesComponents[1] = activeTiles[1].AddComponent<RoadTile>() as RoadTile;
+			activeTilesComponents[1] = activeTiles[1].AddComponent<RoadTile>();
 			activeTilesComponents[1].MakeReferences();
 			activeTiles[1].SetActive(true);
 			

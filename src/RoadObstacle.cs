@@ -67,7 +67,7 @@ public class RoadObstacle : MonoBehaviour {
 		for(int i = 0; i < currentObstacle.childCount; i++)
 		{
 			// The int overload excludes 5, so each child gets a whole-number offset from -5 to 4.
-			destDir = (float)(UnityEngine.Random.Range(-5, 5));
+			destDir = UnityEngine.Random.Range(-5, 5);
 			ProjectReferences.CustomTweenRef.CustomTweenType("RotateBy", currentObstacle.GetChild(i).gameObject, 0, -1f, (destDir / 2f), 1f, iTween.EaseType.easeOutQuad, false, "OnCompleteTween", null, 0f, string.Empty);
 			// The finish callback is sent to this object, and ResetObstacle puts the children back
 			// after the 2-second scatter.

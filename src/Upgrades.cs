@@ -38,11 +38,11 @@ public class Upgrades : MonoBehaviour {
 
 		// Values above 500 are treated as invalid and reset to the defaults.
 		if(ProjectReferences.maxTime>500)
-			ProjectReferences.maxTime = (int)ProjectReferences.defaultTime ;
+			ProjectReferences.maxTime = ProjectReferences.defaultTime;
 		if(ProjectReferences.maxLife>500)
-			ProjectReferences.maxLife = (int)ProjectReferences.defaultLife ;
+			ProjectReferences.maxLife = ProjectReferences.defaultLife;
 		if(ProjectReferences.acceleration>500)
-			ProjectReferences.acceleration = (int)ProjectReferences.defaultAcceleration ;
+			ProjectReferences.acceleration = ProjectReferences.defaultAcceleration;
 	
 		// Steps bought are the distance above the default, floored at 0.
 		currentTimeUpgrade =(int)(ProjectReferences.maxTime 	- ProjectReferences.defaultTime);
@@ -243,7 +243,7 @@ public class Upgrades : MonoBehaviour {
 				
 				// The refund is half the current price, using integer division. At a price of 11,
 				// the refund is 5.
-				ProjectReferences.coins =ProjectReferences.coins + realTimePrice * 1 /2;
+				ProjectReferences.coins =ProjectReferences.coins + realTimePrice /2;
 				
 				currentTimeUpgrade = currentTimeUpgrade -1;
 				if(currentTimeUpgrade < 0)
@@ -280,7 +280,7 @@ public class Upgrades : MonoBehaviour {
 			if(ProjectReferences.maxLife> 0)
 			{
 				// The refund uses the price before the step count drops.
-				ProjectReferences.coins =ProjectReferences.coins + realLifePrice * 1 /2;
+				ProjectReferences.coins =ProjectReferences.coins + realLifePrice /2;
 	
 				ProjectReferences.maxLife = ProjectReferences.maxLife - lifeBonusValue;
 				
@@ -318,7 +318,7 @@ public class Upgrades : MonoBehaviour {
 		{
 			if(ProjectReferences.acceleration> 0)
 			{
-				ProjectReferences.coins =ProjectReferences.coins + realAccPrice * 1 /2;
+				ProjectReferences.coins =ProjectReferences.coins + realAccPrice /2;
 				ProjectReferences.acceleration = ProjectReferences.acceleration - accBonusValue;
 				
 				currentAccelerationUpgrade = currentAccelerationUpgrade-1;
