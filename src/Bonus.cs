@@ -60,7 +60,7 @@ public class Bonus : MonoBehaviour {
 	    notMovable = true;
 	    // This maps the world position to the same screen point under the GUI camera, so the
 	    // flight to the score display starts where the player saw the bonus.
-	    Vector3 screenPos = ProjectReferences.mainCameraRef.GetComponent<Camera> ().WorldToScreenPoint (new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z));
+	    Vector3 screenPos = ProjectReferences.mainCameraRef.GetComponent<Camera> ().WorldToScreenPoint (gameObject.transform.position);
 	    gameObject.transform.position = ProjectReferences.guiCameraRef.GetComponent<Camera> ().ScreenToWorldPoint (screenPos);
 
         ProjectReferences.CustomTweenRef.CustomTweenType("ScaleTo", currentBonus.gameObject, 0.1f, 0.1f, 0.1f, 0.4f, iTween.EaseType.linear, true, "OnCompleteTween", null, 0, "");

@@ -419,8 +419,7 @@ public class LevelManager : MonoBehaviour {
             ProjectReferences.distanceToNextTimeBonus += 5;
             ProjectReferences.distanceToNextCoinBonus += 5;
             ProjectReferences.distanceToNextLifeBonus += 5;
-            string level = ProjectReferences.currentLevel.ToString();
-			ProjectReferences.InGameInterfaceRef.ShowLevel(level);
+			ProjectReferences.InGameInterfaceRef.ShowLevel(ProjectReferences.currentLevel.ToString());
 			ProjectReferences.SoundManagerRef.AddFxSound("New_Level",1,false);
 			
 			setMaxLevelSpeed(ProjectReferences.maxLevelSpeed);

@@ -75,7 +75,6 @@ public class TimeManager : MonoBehaviour
         {
             t = TimeSpan.FromSeconds(timeInSeconds);
         }
-        string answer = string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);
-        return answer;
+        return string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);
     }
 }
