@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Title screen input: play loads scene 1, Plane calls PreloaderLink.
+/// Preloader input: play-btn loads scene 1, Plane calls PreloaderLink.
 /// </summary>
 public class PreloaderManager : MonoBehaviour 
 {	

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 13 to 16: calls that other code makes, run through the stand-in engine.
+/// Calls that other code makes, run through the stand-in engine.
 /// </summary>
 public class CallsTests
 {

@@ -42,7 +42,7 @@ public sealed class TitleWorld
 }
 
 /// <summary>
-/// Job 12: GameManager.LoadPopup for its callers.
+/// GameManager.LoadPopup for its callers.
 /// </summary>
 public class PopupTests : IClassFixture<TitleWorld>
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules under saved progress (job 11) and the shared spawn spots of a run (job 6).
+/// The rules under saved progress and the shared spawn spots of a run.
 /// </summary>
 public class RulesTests
 {

@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Jobs 6 to 8: a run on the road, the first-run tutorial and the in-game menu; then the rules
+/// A run on the road, the first-run tutorial and the in-game menu; then the rules
 /// they rest on: lanes, obstacle, bot and bonus hits, level-ups and the spawn pools.
 /// </summary>
 public class RunTests

@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Jobs 9 to 11: the game-over screen, the upgrades shop and saved progress.
+/// The game-over screen, the upgrades shop and saved progress.
 /// </summary>
 public class ShopTests
 {

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 5: the preloader, the title screen and its links, Settings and the exit popup.
+/// The preloader, the title screen and its links, Settings and the exit popup.
 /// </summary>
 public class StartTests
 {
